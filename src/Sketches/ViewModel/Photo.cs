@@ -1,0 +1,6 @@
+namespace Microsoft.Samples.PictureViewer
+{
+    public class Photo
+    {
+    }
+}
