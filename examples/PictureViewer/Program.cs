@@ -17,17 +17,9 @@ namespace Microsoft.Samples.PictureViewer
                 return Usage();
             }
 
-            AggregateCatalog catalog = new AggregateCatalog(
-                new AssemblyCatalog(typeof(PhotoService).Assembly),
-                new AssemblyCatalog(typeof(PhotoAlbumsProviderStub).Assembly));
-            CompositionContainer container = new CompositionContainer(catalog);
-            container.ComposeExportedValue(new PackageLoader(catalog));
-
-            IPhotoService photoService = container.GetExportedValue<IPhotoService>();
-            IAuthenticatedDataProvider<PhotoAlbum> provider = container
-                .GetExports<IAuthenticatedDataProvider<PhotoAlbum>, IPhotoAlbumMetadata>()
-                .First(export => export.Metadata.AccountType == "Stub").Value;
-            photoService.PhotoAlbums = provider.Data;
+            AggregateCatalog catalog = new AggregateCatalog();
+            IPhotoService photoService;
+            IAuthenticatedDataProvider<PhotoAlbum> provider = Compose(catalog, out photoService);
 
             ManualResetEvent packageAdded = new ManualResetEvent(false);
             catalog.Changed += delegate { packageAdded.Set(); };
@@ -67,6 +59,23 @@ namespace Microsoft.Samples.PictureViewer
             }
 
             return 0;
+        }
+
+        // The app's startup: a container over the ViewModel and Samples assemblies, added to the given catalog, with the
+        // PackageLoader part over that catalog; the photo service shows the albums of the "Stub" account.
+        public static IAuthenticatedDataProvider<PhotoAlbum> Compose(AggregateCatalog catalog, out IPhotoService photoService)
+        {
+            catalog.Catalogs.Add(new AssemblyCatalog(typeof(PhotoService).Assembly));
+            catalog.Catalogs.Add(new AssemblyCatalog(typeof(PhotoAlbumsProviderStub).Assembly));
+            CompositionContainer container = new CompositionContainer(catalog);
+            container.ComposeExportedValue(new PackageLoader(catalog));
+
+            photoService = container.GetExportedValue<IPhotoService>();
+            IAuthenticatedDataProvider<PhotoAlbum> provider = container
+                .GetExports<IAuthenticatedDataProvider<PhotoAlbum>, IPhotoAlbumMetadata>()
+                .Single(export => export.Metadata.AccountType == "Stub").Value;
+            photoService.PhotoAlbums = provider.Data;
+            return provider;
         }
 
         private static void PrintSelection(IPhotoService photoService)

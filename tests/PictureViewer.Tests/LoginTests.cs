@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Threading;
@@ -12,16 +11,10 @@ namespace Microsoft.Samples.PictureViewer
         [Fact]
         public void StubLoginLoadsTheAlbumPackageAndAnEmptyUserNameIsRefused()
         {
-            AggregateCatalog catalog = new AggregateCatalog(
-                new AssemblyCatalog(typeof(PhotoService).Assembly),
-                new AssemblyCatalog(typeof(PhotoAlbumsProviderStub).Assembly));
-            CompositionContainer container = new CompositionContainer(catalog);
-            container.ComposeExportedValue(new PackageLoader(catalog));
-            IPhotoService photoService = container.GetExportedValue<IPhotoService>();
-            IAuthenticatedDataProvider<PhotoAlbum> provider = container
-                .GetExports<IAuthenticatedDataProvider<PhotoAlbum>, IPhotoAlbumMetadata>()
-                .Single(export => export.Metadata.AccountType == "Stub").Value;
-            photoService.PhotoAlbums = provider.Data;
+            // joined by the example program's own startup
+            AggregateCatalog catalog = new AggregateCatalog();
+            IPhotoService photoService;
+            IAuthenticatedDataProvider<PhotoAlbum> provider = Program.Compose(catalog, out photoService);
             ManualResetEvent packageAdded = new ManualResetEvent(false);
             catalog.Changed += delegate { packageAdded.Set(); };
 
