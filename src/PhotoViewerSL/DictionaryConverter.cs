@@ -22,7 +22,7 @@ namespace Microsoft.Samples.PictureViewer
             }
             else
             {
-                return value.GetType();
+                return value;
             }
         }
 
